@@ -1,0 +1,6 @@
+namespace BOSCommon.Helpers;
+
+public static class Instance
+{
+    public static readonly AssemblyInfo AssemblyInfo = new();
+}

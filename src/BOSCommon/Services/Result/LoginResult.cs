@@ -1,0 +1,6 @@
+namespace BOSCommon.Services.Result;
+
+public class LoginResult
+{
+    public string? Status { get; set; }
+}

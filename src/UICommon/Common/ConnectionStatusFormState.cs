@@ -1,0 +1,11 @@
+namespace UICommon.Common;
+
+public enum ConnectionStatusFormState
+{
+    CONNECTING,
+    CONNECTED,
+    LOGIN_ERROR,
+    ERROR,
+    DIFFERENT_CLIENT_VERSION,
+    TERMINATE
+}
