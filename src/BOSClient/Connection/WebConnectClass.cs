@@ -36,10 +36,10 @@ public class WebConnectClass : IConnection
     {
         mProfile = profile;
         mCancellationTokenSource = new CancellationTokenSource();
+        mAborting = false;
         // The task is not awaited here. ConnectAsync reports every outcome, including failures,
         // through SetConnectionStatus.
         mConnectionTask = ConnectAsync(mCancellationTokenSource.Token);
-        mAborting = false;
     }
 
     /// <summary>
