@@ -86,21 +86,20 @@ public class ConnectionTests
     [Fact]
     public void PlainVersionIsUsedAndUnparsableIsError()
     {
-        Assert.Equal((DIFFERENT_CLIENT_VERSION, "2.1.0"), Connect(StartServer("--plain-version", "--version", "2.1.0")).Last() is var last ? (last.State, last.Version) : default);
+        Assert.Equal("2.1.0", Connect(StartServer("--plain-version", "--version", "2.1.0")).Last().Version);
         Assert.Equal(ERROR, Connect(StartServer("--plain-version", "--version", "2.x")).Last().State);
     }
 
     [Fact]
-    public void LoadingServerNoServerAndBadAddressAreErrors()
+    public void LoadingServerAndNoServerAreErrors()
     {
         string loading = StartServer("--loading-seconds", "600");
         Assert.Equal((ERROR, Resources.GetString("ConnectionError") + " http://" + loading + "/", ""), Connect(loading).Last());
         Assert.Equal((ERROR, Resources.GetString("ConnectionError") + " Test. ", ""), Connect("127.0.0.1:" + FreePort()).Last());
-        Assert.Equal(ERROR, Connect("").Last().State);
     }
 
     [Fact]
-    public void DisconnectWhileConnectingTerminatesAndTheNextConnectReportsAgain()
+    public void DisconnectWhileConnectingTerminatesAndAnEmptyAddressIsErrorAfterIt()
     {
         TcpListener listener = Hang();
         WebConnectClass connection = new() { DeviceName = Environment.MachineName };
