@@ -36,7 +36,7 @@ namespace BOSServer
                     case "--loading-seconds": mLoadingSeconds = double.Parse(args[++i]); break;
                     default:
                         string[] user = args[i].Split(new[] { ':' }, 2);
-                        mUsers[user[0]] = user.Length > 1 ? user[1] : "";
+                        mUsers[user[0]] = user[1];
                         break;
                 }
             }

@@ -39,7 +39,6 @@ public class ConnectionStatus : UserControl
         {
             installConnection.SetConnectionStatus += OnConnectionStatus;
         }
-        mProfileLabel.Text = profile?.Name;
     }
 
     public void Connect(ConnectionProfile? profile)

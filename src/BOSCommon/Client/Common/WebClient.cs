@@ -29,12 +29,12 @@ public class WebClient
     public async Task<SemanticVersion?> GetServerSemanticVersion(CancellationToken cancellationToken)
     {
         string? version = await Send(HttpMethod.Get, "GetServerSemanticVersion", null, cancellationToken);
-        return version == null ? null : SemanticVersion.Parse(version.Trim());
+        return version == null ? null : SemanticVersion.Parse(version);
     }
 
     public async Task<string> GetServerVersion(CancellationToken cancellationToken)
     {
-        return (await Send(HttpMethod.Get, "GetServerVersion", null, cancellationToken) ?? "").Trim();
+        return await Send(HttpMethod.Get, "GetServerVersion", null, cancellationToken) ?? "";
     }
 
     public async Task<LoginResult?> Login(LoginParams loginParams, CancellationToken cancellationToken)
