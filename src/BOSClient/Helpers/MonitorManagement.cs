@@ -13,7 +13,7 @@ public static class MonitorManagement
     [DllImport("user32.dll")]
     public static extern bool LockWindowUpdate(nint hWndLock);
 
-    [DllImport("user32.dll")]
+    [DllImport("user32.dll", EntryPoint = "LockWindowUpdate")]
     public static extern bool UnLockWindowUpdate(nint hWndLock);
 
     [DllImport("user32.dll", CharSet = CharSet.Auto)]

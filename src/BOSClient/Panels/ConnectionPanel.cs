@@ -102,7 +102,7 @@ namespace BOSClient.Panels
             // Otherwise cancelling just closes the overlay.
             if (mClient.Settings.EnablePublicMode && !string.IsNullOrEmpty(mClient.Settings.LogoutPassword))
             {
-                PasswordForm passwordForm = new PasswordForm();
+                using PasswordForm passwordForm = new PasswordForm();
                 passwordForm.ShowDialog(this);
                 if (passwordForm.DialogResult == DialogResult.OK && passwordForm.Password == mClient.Settings.LogoutPassword)
                 {
