@@ -18,7 +18,6 @@ public class ConnectionStatus : UserControl
     private readonly Label mMessageLabel = new() { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
     private readonly Button mCancelButton = new() { Dock = DockStyle.Bottom, Height = 35 };
     private IConnection? mConnection;
-    private IConnection? mInstallConnection;
     private bool mConnecting;
 
     public ConnectionStatus()
@@ -33,12 +32,7 @@ public class ConnectionStatus : UserControl
     public void InitPanel(IConnection connection, IConnection? installConnection, ConnectionProfile? profile)
     {
         mConnection = connection;
-        mInstallConnection = installConnection;
         connection.SetConnectionStatus += OnConnectionStatus;
-        if (installConnection != null)
-        {
-            installConnection.SetConnectionStatus += OnConnectionStatus;
-        }
     }
 
     public void Connect(ConnectionProfile? profile)
@@ -81,7 +75,6 @@ public class ConnectionStatus : UserControl
         if (mConnecting)
         {
             mConnection?.Disconnect();
-            mInstallConnection?.Disconnect();
         }
         else
         {
