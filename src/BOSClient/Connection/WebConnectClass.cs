@@ -68,14 +68,14 @@ public class WebConnectClass : IConnection
             SetConnectionStatus!.Invoke(ConnectionStatusFormState.CONNECTING, mResourceManager.GetString("Connecting")!, "");
             mProfile!.GetServerAddress();
 
-            SetConnectionStatus!.Invoke(ConnectionStatusFormState.CONNECTING, mProfile.CurrentUrl!, "");
+            SetConnectionStatus.Invoke(ConnectionStatusFormState.CONNECTING, mProfile.CurrentUrl!, "");
             WebService = new WebClient(mProfile);
             // Falls back to the plain version string. An unparsable string throws and is reported
             // as a connection error.
-            NuGet.Versioning.SemanticVersion? szVersion = await WebService.GetServerSemanticVersion(cancellationToken);
-            if (szVersion == null)
+            NuGet.Versioning.SemanticVersion? serverVersion = await WebService.GetServerSemanticVersion(cancellationToken);
+            if (serverVersion == null)
             {
-                if (!NuGet.Versioning.SemanticVersion.TryParse(await WebService.GetServerVersion(cancellationToken), out szVersion))
+                if (!NuGet.Versioning.SemanticVersion.TryParse(await WebService.GetServerVersion(cancellationToken), out serverVersion))
                 {
                     throw new Exception();
                 }
@@ -83,15 +83,15 @@ public class WebConnectClass : IConnection
 
             if (Client != null)
             {
-                Client.ServerVersion = szVersion;
+                Client.ServerVersion = serverVersion;
             }
 
             // Only a newer server blocks login. Server 2.1.0 against client 2.0.5 stops here,
             // while an equal or older server continues. The server version goes out as the third
             // argument.
-            if (szVersion > NuGet.Versioning.SemanticVersion.Parse(BOSCommon.Helpers.Instance.AssemblyInfo.GetInstalledVersion()))
+            if (serverVersion > NuGet.Versioning.SemanticVersion.Parse(BOSCommon.Helpers.Instance.AssemblyInfo.GetInstalledVersion()))
             {
-                SetConnectionStatus.Invoke(ConnectionStatusFormState.DIFFERENT_CLIENT_VERSION, mResourceManager.GetString("DifferentVersion") + " " + BOSCommon.Helpers.Instance.AssemblyInfo.GetAssemblyTitle() + ".", szVersion.ToNormalizedString());
+                SetConnectionStatus.Invoke(ConnectionStatusFormState.DIFFERENT_CLIENT_VERSION, mResourceManager.GetString("DifferentVersion") + " " + BOSCommon.Helpers.Instance.AssemblyInfo.GetAssemblyTitle() + ".", serverVersion.ToNormalizedString());
                 return;
             }
 
@@ -113,7 +113,7 @@ public class WebConnectClass : IConnection
                 return;
             }
 
-            if (LoginData!.Status == "LoginError")
+            if (LoginData.Status == "LoginError")
             {
                 SetConnectionStatus.Invoke(ConnectionStatusFormState.LOGIN_ERROR, mResourceManager.GetString("LoginError")!, "");
                 return;
