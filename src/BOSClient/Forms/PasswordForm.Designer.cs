@@ -67,7 +67,7 @@ partial class PasswordForm
         buttonKeyboard.TabIndex = 2;
         buttonKeyboard.Text = "Keyboard";
         buttonKeyboard.UseVisualStyleBackColor = true;
-        buttonKeyboard.Click += button3_Click;
+        buttonKeyboard.Click += buttonKeyboard_Click;
         // 
         // buttonCancel
         // 

@@ -27,7 +27,7 @@ public partial class PasswordForm : Form
     /// <summary>
     /// Wired to buttonKeyboard's Click in the designer.
     /// </summary>
-    private void button3_Click(object? sender, EventArgs e)
+    private void buttonKeyboard_Click(object? sender, EventArgs e)
     {
         UICommon.Helpers.OnScreenKeyboard.ShowOsk();
     }
