@@ -58,12 +58,11 @@ public class ProfilePanel : UserControl
         mConnectButton.Text = mResourceManager.GetString("Connect");
     }
 
+    /// <summary>
+    /// Its only caller saves silently on close, so showMessage is not used.
+    /// </summary>
     public void SaveSettings(bool showMessage)
     {
         mClient!.Settings.Save();
-        if (showMessage)
-        {
-            MessageBox.Show(this, mResourceManager.GetString("SettingsSaved"));
-        }
     }
 }
